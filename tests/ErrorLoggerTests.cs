@@ -1,4 +1,5 @@
 using System;
+using System.IO.IsolatedStorage;
 using System.Windows;
 using SilverlightErrorLogger;
 using Xunit;
@@ -16,6 +17,26 @@ public class ErrorLoggerTests
     [Fact]
     public void NothingLoggedReadsNull()
     {
+        NewHost();
+        Assert.Null(ErrorLogger.GetLastLoggedError());
+    }
+
+    [Fact]
+    public void ClientKeepsOnlyTheLastErrorOfItsOwnPackage()
+    {
+        string name = NewHost();
+        ErrorLogger.LogError("first", "trace one", ErrorLogger.LoggingType.Client);
+        ErrorLogger.LogError("second", "trace two", ErrorLogger.LoggingType.Client);
+
+        string log = ErrorLogger.GetLastLoggedError();
+        Assert.Contains("second", log);
+        Assert.Contains("trace two", log);
+        Assert.DoesNotContain("first", log);
+        using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+        {
+            Assert.True(store.FileExists(name + ".xap.txt"));
+        }
+
         NewHost();
         Assert.Null(ErrorLogger.GetLastLoggedError());
     }
