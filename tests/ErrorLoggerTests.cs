@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Specialized;
 using System.IO.IsolatedStorage;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows;
 using SilverlightErrorLogger;
 using Xunit;
@@ -12,6 +15,27 @@ public class ErrorLoggerTests
         string name = Guid.NewGuid().ToString();
         new Application(new Uri("http://127.0.0.1/ClientBin/" + name + ".xap"));
         return name;
+    }
+
+    // Plays the log server on a free loopback port and returns the query of the one request.
+    static NameValueCollection LogToServer(string message, string stackTrace, ErrorLogger.LoggingType type)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using (var server = new HttpListener())
+        {
+            ErrorLogger.ServerUrl = "http://127.0.0.1:" + port + "/";
+            server.Prefixes.Add(ErrorLogger.ServerUrl);
+            server.Start();
+            var request = server.GetContextAsync();
+            ErrorLogger.LogError(message, stackTrace, type);
+            Assert.True(request.Wait(5000), "no request reached the server");
+            request.Result.Response.Close();
+            Assert.Equal("/logcreate.php", request.Result.Request.Url.AbsolutePath);
+            return request.Result.Request.QueryString;
+        }
     }
 
     [Fact]
@@ -39,5 +63,34 @@ public class ErrorLoggerTests
 
         NewHost();
         Assert.Null(ErrorLogger.GetLastLoggedError());
+    }
+
+    [Fact]
+    public void ServerGetsMessageAndTraceEscaped()
+    {
+        var query = LogToServer("a&b=c#d", "at x & y = z #1", ErrorLogger.LoggingType.Server);
+        Assert.Equal("a&b=c#d", query["E"]);
+        Assert.Equal("at x & y = z #1", query["S"]);
+    }
+
+    [Fact]
+    public void ServerTrimsOnlyTheTraceTo1800Characters()
+    {
+        var query = LogToServer(new string('m', 500), new string('s', 2000), ErrorLogger.LoggingType.Server);
+        Assert.Equal(new string('m', 500), query["E"]);
+        Assert.Equal(1300, query["S"].Length);
+
+        query = LogToServer(new string('m', 1900), "trace", ErrorLogger.LoggingType.Server);
+        Assert.Equal(1900, query["E"].Length);
+        Assert.Equal("", query["S"]);
+    }
+
+    [Fact]
+    public void ClientAndServerLogsBoth()
+    {
+        NewHost();
+        string trace = new string('s', 2000);
+        Assert.Equal("both", LogToServer("both", trace, ErrorLogger.LoggingType.ClientAndServer)["E"]);
+        Assert.Contains(trace, ErrorLogger.GetLastLoggedError());
     }
 }
